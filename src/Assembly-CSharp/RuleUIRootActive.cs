@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class RuleUIRootActive : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+
+	private void Update()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public class KingInfo
+{
+    public string active;
+    public PlayerEnum player;
+}

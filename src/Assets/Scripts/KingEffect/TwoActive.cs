@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// 牌2 卡库牌enum为9
+/// </summary>
+public class TwoActive : KingActive
+{
+    public override void Active()
+    {
+        base.Active();
+        if(MonoSingleton<NetManager>.Instance.curNetModeEnum == NetMode.local)
+        {
+            MonoSingleton<CardManager>.Instance.TwoKingCallBack(2);
+        }
+        else
+        {
+            MonoSingleton<NetCardManage>.Instance.TwoKingCallBack(KInfo.player, 2);
+        }
+    }
+
+    
+}

@@ -1,0 +1,43 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AccrossThreadHelper : MonoSingleton<AccrossThreadHelper>
+{
+    public delegate void AccrossThreadFunc();
+    private List<AccrossThreadFunc> delegateList; 
+    void Start()
+    {
+        delegateList = new List<AccrossThreadFunc>();
+
+        StartCoroutine(Done());
+    }
+    
+    IEnumerator Done()
+    {
+        while (true)
+        {
+            if (delegateList.Count > 0)
+            {
+                lock (delegateList)
+                {
+                    foreach (AccrossThreadFunc i in delegateList)
+                    {
+                        i();
+                    }
+                    delegateList.Clear();
+                }
+            }
+            yield return new WaitForSeconds(0.1f);
+        }
+
+    }
+    public void AddDelegate(AccrossThreadFunc func)
+    {
+        lock (delegateList)
+        {
+            delegateList.Add(func);
+        }
+    }
+
+}

@@ -1,0 +1,1 @@
+public delegate void K_Active(GameData gamedata);

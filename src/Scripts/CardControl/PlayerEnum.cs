@@ -1,0 +1,5 @@
+public enum PlayerEnum
+{
+    player1, 
+    player2, 
+}

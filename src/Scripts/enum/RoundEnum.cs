@@ -1,0 +1,6 @@
+public enum RoundEnum
+{
+    victory, 
+    defeat,
+    tie,
+}
