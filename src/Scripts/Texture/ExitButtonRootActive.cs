@@ -87,7 +87,7 @@ public class ExitButtonRootActive : MonoBehaviour {
         jiantou.transform.localRotation = Quaternion.Euler(Vector3.zero);
         kuang.SetActive(false);
         jiantou.SetActive(true);
-        if (NetManager.Instance.curNetModeEnum == NetModeEnum.None)
+        if (NetManager.Instance.curNetModeEnum == NetModeEnum.none)
         {
             UIManager.Instance.BackMainMenu();
         }

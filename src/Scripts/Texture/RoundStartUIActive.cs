@@ -42,7 +42,7 @@ public class RoundStartUIActive : MonoBehaviour
              mat.SetFloat("w2", w);
              yield return new WaitForSeconds(0.02f);
          }
-         if (NetManager.Instance.curNetModeEnum == NetModeEnum.None)
+         if (NetManager.Instance.curNetModeEnum == NetModeEnum.none)
          {
              CardManager.Instance.RoundStart(player1, player2); 
          }

@@ -247,7 +247,7 @@ IPointerDownHandler
             a.KingDoneCallBack();
         }
 
-        if(MonoSingleton<NetManager>.Instance.curNetModeEnum != NetMode.local)
+        if(MonoSingleton<NetManager>.Instance.curNetModeEnum != NetModeEnum.none)
         {
             MonoSingleton<NetManager>.Instance.SendMessage(new NetData(NetEnum.back, "kingactivedone"));
         }

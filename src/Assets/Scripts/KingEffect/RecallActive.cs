@@ -9,7 +9,7 @@ public class RecallActive : KingActive
     public override void Active()
     {
         base.Active();
-        if(MonoSingleton<NetManager>.Instance.curNetModeEnum == NetMode.local)
+        if(MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
         {
             MonoSingleton<CardManager>.Instance.RecallActiveCallBack(KInfo.player);
         }

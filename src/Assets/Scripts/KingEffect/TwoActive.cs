@@ -8,7 +8,7 @@ public class TwoActive : KingActive
     public override void Active()
     {
         base.Active();
-        if(MonoSingleton<NetManager>.Instance.curNetModeEnum == NetMode.local)
+        if(MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
         {
             MonoSingleton<CardManager>.Instance.TwoKingCallBack(2);
         }

@@ -72,7 +72,7 @@ public class PaiActive : MonoBehaviour
     public void Recover(PlayerEnum player)
     {
         target_pos += new Vector3(100, 0, 0);
-        if (player == PlayerEnum.down)
+        if (player == PlayerEnum.player1)
         {
             transform.SetParent(MonoSingleton<UIManager>.Instance.paiDown[0].transform);
         }

@@ -46,7 +46,7 @@ public class GameManager : MonoSingleton<GameManager>
         if (num == 9)   // 100%完成游戏
         {
             num = 0;
-            if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.single)
+            if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
             {
                 MonoSingleton<UIManager>.Instance.StartStatistics(MonoSingleton<CardManager>.Instance.gameData, true);
             }
@@ -78,7 +78,7 @@ public class GameManager : MonoSingleton<GameManager>
     {
         if (winer == PlayerEnum.player1)
         {
-            if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.single)
+            if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
             {
                 ReStartGame();
                 return;
@@ -92,7 +92,7 @@ public class GameManager : MonoSingleton<GameManager>
         else
         {
             num = 0;
-            if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.single)
+            if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
             {
                 MonoSingleton<UIManager>.Instance.StartStatistics(MonoSingleton<CardManager>.Instance.gameData, false);
             }

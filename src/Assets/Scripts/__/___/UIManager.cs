@@ -116,7 +116,7 @@ public class UIManager : MonoSingleton<UIManager>
 
     public void WeaponSelectOK(WeaponEnum weaponEnum) 
     {
-        if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.single)
+        if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
         {
             WeaponData.weaponAdd(player1, weaponEnum);
             roundStart.Appear(player1, player2);
@@ -155,7 +155,7 @@ public class UIManager : MonoSingleton<UIManager>
             blackmask.color = new Color(0f, 0f, 0f, i);
             yield return new WaitForSeconds(0.02f);
         }
-        if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.single)
+        if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
         {
             MonoSingleton<CardManager>.Instance.DataClear();
         }
@@ -407,7 +407,7 @@ public class UIManager : MonoSingleton<UIManager>
 
     public void WantPai()   // 点牌
     {
-        if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.single)
+        if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
         {
             MonoSingleton<CardManager>.Instance.RoundChange(true);
         }
@@ -419,7 +419,7 @@ public class UIManager : MonoSingleton<UIManager>
 
     public void DonWantPai()    // 不要牌
     {
-        if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.single)
+        if (MonoSingleton<NetManager>.Instance.curNetModeEnum == NetModeEnum.none)
         {
             MonoSingleton<CardManager>.Instance.RoundChange(false);
         }
