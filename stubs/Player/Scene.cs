@@ -160,12 +160,11 @@ public static class Scene
         ui.weaponSeletRootActive = WeaponSelect(game);
         ui.eventSelectUIRootActive = EventSelect(game, ui.weaponSeletRootActive);
 
-        GameObject statistics = Node("Statistics", game);
+        GameObject statistics = Node("StatisticsRoot", game);
         StatisticsRootActive stats = statistics.AddComponent<StatisticsRootActive>();
-        Click(statistics, stats.GoOn);
         stats.mask = Node("Mask", statistics);
         stats.parent = Node("Errors", statistics).transform;
-        stats.InterFace = Node("InterFace", statistics);
+        stats.InterFace = Click(Node("Statistics", statistics), stats.GoOn);
         stats.InterText = Label("InterText", stats.InterFace);
         Engine.AssetMode = true;
         stats.errorUI = new GameObject("ErrorUI");

@@ -1,0 +1,165 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class ChallengeTests
+{
+    // From the main menu into a challenge, the first weapon offered taken, the first round dealt.
+    static GameData StartChallenge(int seed)
+    {
+        Game.Start();
+        Random.InitState(seed);
+        Player.Run(6);
+        Player.Click("Interface");
+        Player.Run(3);
+        Player.Click("Challenge");
+        Player.Run(3);
+        Player.Click("Weapon0");
+        Player.Click("WeaponOK");
+        Player.Run(8);
+        return MonoSingleton<CardManager>.Instance.gameData;
+    }
+
+    // Both sides stand with these scores: the round is settled at once (the AI's pending turn is dropped).
+    static void Settle(GameData data, int down, int up)
+    {
+        GameObject.FindGameObjectWithTag("AI").GetComponent<AI_02>().StopAllCoroutines();
+        data.score_down = down;
+        data.score_up = up;
+        data.iswant_player2 = false;
+        data.currentPlayer = PlayerEnum.player1;
+        MonoSingleton<CardManager>.Instance.RoundChange(false);
+    }
+
+    static int Number(string text, string label)
+    {
+        return int.Parse(Regex.Match(text, label + @"(\d+)").Groups[1].Value);
+    }
+
+    [Fact]
+    public void StandingEveryTurnEndsInTheDefeatStatisticsThatTheSaveKeeps()
+    {
+        GameData data = StartChallenge(4);
+        for (int i = 0; i < 1000 && !Game.Shown("Statistics"); i++)
+        {
+            Player.Click("NoPai");
+            Player.Run(1);
+        }
+        Player.Run(15);
+        string text = Game.Text("InterText");
+        SaveData save = MonoSingleton<SourceManager>.Instance.LoadSaveData();
+        Assert.Equal(1, data.defeateEnemyCount);
+        Assert.Equal(data.defeateEnemyCount, Number(text, "击败敌人："));
+        Assert.Equal(data.plaeyrDemage, Number(text, "造成伤害："));
+        Assert.Equal((data.defeateEnemyCount + 5 + data.plaeyrDemage / 100) * 10, save.jinyan);
+        Assert.Equal(save.jinyan, Number(text, "获得经验："));
+        Assert.Equal(save.lv, Number(text, "当前等级："));
+
+        Player.Click("Statistics");
+        Player.Run(6);
+        Assert.True(Game.Shown("Challenge"));
+        Assert.False(Game.Shown("GameUI"));
+        Assert.Null(MonoSingleton<CardManager>.Instance.gameData);
+        Assert.Equal(3, save.weapons.Length);
+    }
+
+    [Theory]
+    [InlineData(25, 23, "Over_Tie", false, false)]
+    [InlineData(18, 22, "Over_Victory", false, true)]
+    [InlineData(22, 5, "Over_Defeate", true, false)]
+    [InlineData(17, 17, "Over_Tie", false, false)]
+    [InlineData(15, 19, "Over_Defeate", true, false)]
+    [InlineData(21, 20, "Over_Victory", false, true)]
+    public void BustLosesBothBustTiesElseTheHigherWins(int down, int up, string shown, bool player1Hurt, bool player2Hurt)
+    {
+        GameData data = StartChallenge(3);
+        int hp1 = data.player1.HP, hp2 = data.player2.HP;
+        int down1 = data.GetHpDown(PlayerEnum.player1), down2 = data.GetHpDown(PlayerEnum.player2);
+
+        Settle(data, down, up);
+
+        Assert.True(Game.Shown(shown));
+        Assert.Equal(player1Hurt ? hp1 - down1 : hp1, data.player1.HP);
+        Assert.Equal(player2Hurt ? hp2 - down2 : hp2, data.player2.HP);
+    }
+
+    [Fact]
+    public void TheRoundEndsAtSevenCardsOnASideOrElevenOnTheTable()
+    {
+        GameData data = StartChallenge(3);
+        GameObject.FindGameObjectWithTag("AI").GetComponent<AI_02>().StopAllCoroutines();
+        data.currentPlayer = PlayerEnum.player2;
+        data.pai_count_down = 7;
+        MonoSingleton<CardManager>.Instance.RoundChange(true);
+        Assert.True(data.isDealing);
+
+        data.isDealing = false;
+        data.currentPlayer = PlayerEnum.player1;
+        data.pai_count_down = 5;
+        data.pai_count_up = 6;
+        int left = data.surplusPais.Count;
+        MonoSingleton<CardManager>.Instance.RoundChange(true);
+        Assert.True(data.isDealing);
+        Assert.Equal(left, data.surplusPais.Count);
+    }
+
+    [Fact]
+    public void FlameTearSavesItsOwnerOnceWithOneHp()
+    {
+        GameData data = StartChallenge(3);
+        WeaponData.weaponAdd(data.player1, WeaponEnum.flame_tear);
+        data.player1.HP = 5;
+
+        Settle(data, 25, 10);
+        Player.Run(4);
+
+        Assert.Equal(1, data.player1.HP);
+        Assert.DoesNotContain(WeaponEnum.flame_tear, data.player1.weapons);
+        Assert.False(Game.Shown("Statistics"));
+    }
+
+    [Fact]
+    public void AfterTheFourthOpponentTheEventOffersWeaponsNotOwned()
+    {
+        GameData data = StartChallenge(3);
+        MonoSingleton<GameManager>.Instance.num = 3;
+        data.player2.HP = 1;
+
+        Settle(data, 20, 10);
+        Player.Run(3);
+        Player.Click("Event0");
+        Player.Click("EventOK");
+        Player.Run(1);
+
+        string[] offered = Enumerable.Range(0, 3).Select(i => Player.Find("Weapon" + i + "/WeaponImage").GetComponent<UnityEngine.UI.Image>().sprite.name).ToArray();
+        Assert.Equal(3, offered.Distinct().Count());
+        Assert.DoesNotContain("none", offered);
+        Assert.Empty(offered.Intersect(data.player1.weapons.Select(w => w.ToString())));
+
+        Player.Click("Weapon2");
+        Player.Click("WeaponOK");
+        Player.Run(6);
+        Assert.Contains(offered[2], data.player1.weapons.Select(w => w.ToString()));
+        Assert.Equal("npc_05", data.player2.head_name);
+    }
+
+    [Fact]
+    public void BeatingTheLastOpponentClearsTheGameAndALevelRiseUnlocksAWeapon()
+    {
+        GameData data = StartChallenge(3);
+        MonoSingleton<GameManager>.Instance.saveData.jinyan = 95;
+        MonoSingleton<GameManager>.Instance.num = 9;
+        data.player2.HP = 1;
+
+        Settle(data, 20, 10);
+        Player.Run(12);
+
+        SaveData save = MonoSingleton<SourceManager>.Instance.LoadSaveData();
+        Assert.True(save.isClear);
+        Assert.Equal(95 + (1 + data.plaeyrDemage / 100) * 10, save.jinyan);
+        Assert.Equal(2, save.lv);
+        Assert.Equal(4, save.weapons.Length);
+        Assert.Contains("新武器：" + WeaponData.GetWeaponString(save.weapons[3]), Game.Text("InterText"));
+    }
+}
