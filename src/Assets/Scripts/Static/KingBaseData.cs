@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +17,20 @@ public static class KingBaseData
         "Atk",
         "Clean",
         "Two"
+    };
+
+    //每张王牌的脚本 下标同上
+    private static Type[] actives = {
+        typeof(DefActive),
+        typeof(AddActive),
+        typeof(FaultActive),
+        typeof(RecallActive),
+        typeof(N17Active),
+        typeof(NTSActive),
+        typeof(ReverseActive),
+        typeof(AtkActive),
+        typeof(CleanActive),
+        typeof(TwoActive)
     };
 
     public static string[] GetData()
@@ -43,42 +58,7 @@ public static class KingBaseData
     //给物体挂上对应的王牌脚本
     public static KingActive AddActive(int index, GameObject gameObject)
     {
-        KingActive kingActive;
-        switch (index)
-        {
-            case 0:
-                kingActive = gameObject.AddComponent<DefActive>();
-                break;
-            case 1:
-                kingActive = gameObject.AddComponent<AddActive>();
-                break;
-            case 2:
-                kingActive = gameObject.AddComponent<FaultActive>();
-                break;
-            case 3:
-                kingActive = gameObject.AddComponent<RecallActive>();
-                break;
-            case 4:
-                kingActive = gameObject.AddComponent<N17Active>();
-                break;
-            case 5:
-                kingActive = gameObject.AddComponent<NTSActive>();
-                break;
-            case 6:
-                kingActive = gameObject.AddComponent<ReverseActive>();
-                break;
-            case 7:
-                kingActive = gameObject.AddComponent<AtkActive>();
-                break;
-            case 8:
-                kingActive = gameObject.AddComponent<CleanActive>();
-                break;
-            case 9:
-                kingActive = gameObject.AddComponent<TwoActive>();
-                break;
-            default:
-                return null;
-        }
+        KingActive kingActive = (KingActive)gameObject.AddComponent(actives[index]);
         kingActive.KInfo.active = kings[index];
         return kingActive;
     }
