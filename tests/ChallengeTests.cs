@@ -5,33 +5,6 @@ using Xunit;
 
 public class ChallengeTests
 {
-    // From the main menu into a challenge, the first weapon offered taken, the first round dealt.
-    static GameData StartChallenge(int seed)
-    {
-        Game.Start();
-        Random.InitState(seed);
-        Player.Run(6);
-        Player.Click("Interface");
-        Player.Run(3);
-        Player.Click("Challenge");
-        Player.Run(3);
-        Player.Click("Weapon0");
-        Player.Click("WeaponOK");
-        Player.Run(8);
-        return MonoSingleton<CardManager>.Instance.gameData;
-    }
-
-    // Both sides stand with these scores: the round is settled at once (the AI's pending turn is dropped).
-    static void Settle(GameData data, int down, int up)
-    {
-        GameObject.FindGameObjectWithTag("AI").GetComponent<AI_02>().StopAllCoroutines();
-        data.score_down = down;
-        data.score_up = up;
-        data.iswant_player2 = false;
-        data.currentPlayer = PlayerEnum.player1;
-        MonoSingleton<CardManager>.Instance.RoundChange(false);
-    }
-
     static int Number(string text, string label)
     {
         return int.Parse(Regex.Match(text, label + @"(\d+)").Groups[1].Value);
@@ -40,7 +13,7 @@ public class ChallengeTests
     [Fact]
     public void StandingEveryTurnEndsInTheDefeatStatisticsThatTheSaveKeeps()
     {
-        GameData data = StartChallenge(4);
+        GameData data = Game.StartChallenge(4);
         for (int i = 0; i < 1000 && !Game.Shown("Statistics"); i++)
         {
             Player.Click("NoPai");
@@ -73,11 +46,11 @@ public class ChallengeTests
     [InlineData(21, 20, "Over_Victory", false, true)]
     public void BustLosesBothBustTiesElseTheHigherWins(int down, int up, string shown, bool player1Hurt, bool player2Hurt)
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         int hp1 = data.player1.HP, hp2 = data.player2.HP;
         int down1 = data.GetHpDown(PlayerEnum.player1), down2 = data.GetHpDown(PlayerEnum.player2);
 
-        Settle(data, down, up);
+        Game.Settle(data, down, up);
 
         Assert.True(Game.Shown(shown));
         Assert.Equal(player1Hurt ? hp1 - down1 : hp1, data.player1.HP);
@@ -87,7 +60,7 @@ public class ChallengeTests
     [Fact]
     public void TheRoundEndsAtSevenCardsOnASideOrElevenOnTheTable()
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         GameObject.FindGameObjectWithTag("AI").GetComponent<AI_02>().StopAllCoroutines();
         data.currentPlayer = PlayerEnum.player2;
         data.pai_count_down = 7;
@@ -107,11 +80,11 @@ public class ChallengeTests
     [Fact]
     public void FlameTearSavesItsOwnerOnceWithOneHp()
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         WeaponData.weaponAdd(data.player1, WeaponEnum.flame_tear);
         data.player1.HP = 5;
 
-        Settle(data, 25, 10);
+        Game.Settle(data, 25, 10);
         Player.Run(4);
 
         Assert.Equal(1, data.player1.HP);
@@ -122,11 +95,11 @@ public class ChallengeTests
     [Fact]
     public void AfterTheFourthOpponentTheEventOffersWeaponsNotOwned()
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         MonoSingleton<GameManager>.Instance.num = 3;
         data.player2.HP = 1;
 
-        Settle(data, 20, 10);
+        Game.Settle(data, 20, 10);
         Player.Run(3);
         Player.Click("Event0");
         Player.Click("EventOK");
@@ -147,12 +120,12 @@ public class ChallengeTests
     [Fact]
     public void BeatingTheLastOpponentClearsTheGameAndALevelRiseUnlocksAWeapon()
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         MonoSingleton<GameManager>.Instance.saveData.jinyan = 95;
         MonoSingleton<GameManager>.Instance.num = 9;
         data.player2.HP = 1;
 
-        Settle(data, 20, 10);
+        Game.Settle(data, 20, 10);
         Player.Run(12);
 
         SaveData save = MonoSingleton<SourceManager>.Instance.LoadSaveData();

@@ -31,4 +31,31 @@ static class Game
             return false;
         }
     }
+
+    // From the main menu into a challenge, the first weapon offered taken, the first round dealt.
+    public static GameData StartChallenge(int seed)
+    {
+        Game.Start();
+        UnityEngine.Random.InitState(seed);
+        Player.Run(6);
+        Player.Click("Interface");
+        Player.Run(3);
+        Player.Click("Challenge");
+        Player.Run(3);
+        Player.Click("Weapon0");
+        Player.Click("WeaponOK");
+        Player.Run(8);
+        return MonoSingleton<CardManager>.Instance.gameData;
+    }
+
+    // Both sides stand with these scores: the round is settled at once (the AI's pending turn is dropped).
+    public static void Settle(GameData data, int down, int up)
+    {
+        GameObject.FindGameObjectWithTag("AI").GetComponent<AI_02>().StopAllCoroutines();
+        data.score_down = down;
+        data.score_up = up;
+        data.iswant_player2 = false;
+        data.currentPlayer = PlayerEnum.player1;
+        MonoSingleton<CardManager>.Instance.RoundChange(false);
+    }
 }
