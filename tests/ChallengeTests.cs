@@ -6,7 +6,7 @@ using Xunit;
 public class ChallengeTests
 {
     // From the main menu into a challenge, the first weapon offered taken, the first round dealt.
-    static GameData StartChallenge(int seed)
+    internal static GameData StartChallenge(int seed)
     {
         Game.Start();
         Random.InitState(seed);
@@ -22,7 +22,7 @@ public class ChallengeTests
     }
 
     // Both sides stand with these scores: the round is settled at once (the AI's pending turn is dropped).
-    static void Settle(GameData data, int down, int up)
+    internal static void Settle(GameData data, int down, int up)
     {
         GameObject.FindGameObjectWithTag("AI").GetComponent<AI_02>().StopAllCoroutines();
         data.score_down = down;

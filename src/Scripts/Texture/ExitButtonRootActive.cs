@@ -79,6 +79,7 @@ public class ExitButtonRootActive : MonoBehaviour {
     public void BackToMainMenu(){
          AudioManager.Instance.PlayAudio(0);
         GameManager.Instance.num = 0;
+        StopAllCoroutines();
         mask.gameObject.SetActive(false);
          isShowing = false;
         isShowed = false;

@@ -513,6 +513,7 @@ public class CardManager : MonoSingleton<CardManager>
     }
     public void DataClear()
     {
+        StopAllCoroutines();
         foreach (var item in king_obj_up)
         {
             UnityEngine.Object.Destroy(item);
@@ -535,6 +536,7 @@ public class CardManager : MonoSingleton<CardManager>
         if (UIManager.Instance.isEndrueAwake)
         {
             UIManager.Instance.endrueLimbRootActive.Sleep();
+            UIManager.Instance.isEndrueAwake = false;
         }
         UIManager.Instance.player1UIActive.head.sprite = null;
         UIManager.Instance.player2UIActive.head.sprite = null;
