@@ -714,6 +714,7 @@ public class CardManager : MonoSingleton<CardManager>
             int num = pai_obj_down[pai_obj_down.Count - 1].num;
             pai_obj_down[pai_obj_down.Count - 1].Recover(PlayerEnum.player1);
             pai_obj_down.RemoveAt(pai_obj_down.Count - 1);
+            gameData.pai_count_down--;
             gameData.DelLastScore(pai_obj_down[pai_obj_down.Count - 1].num, num, PlayerEnum.player1);
             gameData.surplusPais.Add(num);
         }
@@ -726,6 +727,7 @@ public class CardManager : MonoSingleton<CardManager>
             int num = pai_obj_up[pai_obj_up.Count - 1].num;
             pai_obj_up[pai_obj_up.Count - 1].Recover(PlayerEnum.player2);
             pai_obj_up.RemoveAt(pai_obj_up.Count - 1);
+            gameData.pai_count_up--;
             gameData.DelLastScore(pai_obj_up[pai_obj_up.Count - 1].num, num, PlayerEnum.player2);
             gameData.surplusPais.Add(num);
         }
