@@ -5,22 +5,6 @@ using Xunit;
 
 public class ChallengeTests
 {
-    // From the main menu into a challenge, the first weapon offered taken, the first round dealt.
-    static GameData StartChallenge(int seed)
-    {
-        Game.Start();
-        Random.InitState(seed);
-        Player.Run(6);
-        Player.Click("Interface");
-        Player.Run(3);
-        Player.Click("Challenge");
-        Player.Run(3);
-        Player.Click("Weapon0");
-        Player.Click("WeaponOK");
-        Player.Run(8);
-        return MonoSingleton<CardManager>.Instance.gameData;
-    }
-
     // Both sides stand with these scores: the round is settled at once (the AI's pending turn is dropped).
     static void Settle(GameData data, int down, int up)
     {
@@ -40,7 +24,7 @@ public class ChallengeTests
     [Fact]
     public void StandingEveryTurnEndsInTheDefeatStatisticsThatTheSaveKeeps()
     {
-        GameData data = StartChallenge(4);
+        GameData data = Game.StartChallenge(4);
         for (int i = 0; i < 1000 && !Game.Shown("Statistics"); i++)
         {
             Player.Click("NoPai");
@@ -73,7 +57,7 @@ public class ChallengeTests
     [InlineData(21, 20, "Over_Victory", false, true)]
     public void BustLosesBothBustTiesElseTheHigherWins(int down, int up, string shown, bool player1Hurt, bool player2Hurt)
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         int hp1 = data.player1.HP, hp2 = data.player2.HP;
         int down1 = data.GetHpDown(PlayerEnum.player1), down2 = data.GetHpDown(PlayerEnum.player2);
 
@@ -87,7 +71,7 @@ public class ChallengeTests
     [Fact]
     public void TheRoundEndsAtSevenCardsOnASideOrElevenOnTheTable()
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         GameObject.FindGameObjectWithTag("AI").GetComponent<AI_02>().StopAllCoroutines();
         data.currentPlayer = PlayerEnum.player2;
         data.pai_count_down = 7;
@@ -107,7 +91,7 @@ public class ChallengeTests
     [Fact]
     public void FlameTearSavesItsOwnerOnceWithOneHp()
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         WeaponData.weaponAdd(data.player1, WeaponEnum.flame_tear);
         data.player1.HP = 5;
 
@@ -122,7 +106,7 @@ public class ChallengeTests
     [Fact]
     public void AfterTheFourthOpponentTheEventOffersWeaponsNotOwned()
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         MonoSingleton<GameManager>.Instance.num = 3;
         data.player2.HP = 1;
 
@@ -147,7 +131,7 @@ public class ChallengeTests
     [Fact]
     public void BeatingTheLastOpponentClearsTheGameAndALevelRiseUnlocksAWeapon()
     {
-        GameData data = StartChallenge(3);
+        GameData data = Game.StartChallenge(3);
         MonoSingleton<GameManager>.Instance.saveData.jinyan = 95;
         MonoSingleton<GameManager>.Instance.num = 9;
         data.player2.HP = 1;

@@ -15,6 +15,22 @@ static class Game
         Scene.Build();
     }
 
+    // From the main menu into a challenge, the first weapon offered taken, the first round dealt.
+    public static GameData StartChallenge(int seed)
+    {
+        Start();
+        UnityEngine.Random.InitState(seed);
+        Player.Run(6);
+        Player.Click("Interface");
+        Player.Run(3);
+        Player.Click("Challenge");
+        Player.Run(3);
+        Player.Click("Weapon0");
+        Player.Click("WeaponOK");
+        Player.Run(8);
+        return MonoSingleton<CardManager>.Instance.gameData;
+    }
+
     public static string Text(string name)
     {
         return Player.Find(name).GetComponent<Text>().text;
