@@ -40,6 +40,7 @@ public class NetCardManage : MonoSingleton<NetCardManage>
         king = MonoSingleton<SourceManager>.Instance.LoadKing();
         player2.playerType = PlayerEnum.player2;
         gameData = new GameData(player1, player2);
+        king_obj_up = new List<GameObject>(); king_obj_down = new List<GameObject>();
         MonoSingleton<UIManager>.Instance.netConnectUIRootActive.ShowText("online");
         MonoSingleton<UIManager>.Instance.StartGame(player1, player2);
         

@@ -47,8 +47,6 @@ public class NetManager : MonoSingleton<NetManager>{
             t.Abort();
         }
         StopAllCoroutines();
-        clientIndex = 0;
-        severIndex = 0;
 
         if (mySocket != null)
         {
@@ -64,6 +62,9 @@ public class NetManager : MonoSingleton<NetManager>{
             SendMessage(new NetData(NetEnum.active, "exit"));
             CloseSever();
         }
+        clientIndex = 0;
+        severIndex = 0;
+        severEP = null; clientEP = null;
         curNetModeEnum = NetModeEnum.none;
         
         if(netConnectUIRootActive!=null)
@@ -256,6 +257,8 @@ public class NetManager : MonoSingleton<NetManager>{
         t.Abort();
         tcpListener = new TcpListener(new IPEndPoint(IPAddress.Parse(ip), 2333));
         tcpListener.Start();
+        SendSearchMessageToClient(new NetData(NetEnum.connection, this.ip));
+        mySocket.Close();
         TcpClient client = null;
         try
         {
@@ -350,10 +353,6 @@ public class NetManager : MonoSingleton<NetManager>{
                 MonoSingleton<AccrossThreadHelper>.Instance.AddDelegate(() =>
                 {
                     netConnectUIRootActive.ShowText("发现连接请求。。。");
-
-                    SendSearchMessageToClient(new NetData(NetEnum.connection, this.ip));
-
-                    mySocket.Close();
 
                     CreateSever();
 
