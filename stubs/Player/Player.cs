@@ -6,6 +6,8 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -145,6 +147,14 @@ public static class Player
         Release();
     }
 
+    /// <summary>Net play searches the /24 of the host name's first IPv4 address (NetManager.GetIpv4Address):
+    /// here it may only be loopback, as in a network namespace with only lo (README).</summary>
+    static void LoopbackOnly()
+    {
+        IPAddress ip = Dns.GetHostAddresses(Dns.GetHostName()).FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork);
+        if (ip == null || !ip.ToString().StartsWith("127.")) throw new ArgumentException("net play refused: the host name resolves to " + ip + ", not 127.x.x.x (see README: LAN play)");
+    }
+
     public static void Press(string name)
     {
         pressed = Find(name);
@@ -170,6 +180,7 @@ public static class Player
         PointerEventData e = Pointer();
         foreach (IPointerUpHandler h in target.GetComponents<IPointerUpHandler>()) Send(() => h.OnPointerUp(e));
         if (moved || !target.activeInHierarchy) return;
+        if (target.name == "CreateRoom" || target.name == "JoinRoom") LoopbackOnly();
         foreach (IPointerClickHandler h in target.GetComponents<IPointerClickHandler>()) Send(() => h.OnPointerClick(e));
         Button button = target.GetComponent<Button>();
         if (button != null) button.onClick.Invoke();
