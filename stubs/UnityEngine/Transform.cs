@@ -1,13 +1,12 @@
 // A stand-in for Unity: Transform and RectTransform. A world position is the parent's plus the local one,
 // a rotation holds Euler angles (Unity's order Z, X, Y when it turns a vector).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentT;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -17,9 +16,6 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
 
         public Transform parent { get { return parentT; } set { SetParent(value); } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 position
         {
@@ -65,11 +61,6 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle)
         {
             localRotation = new Quaternion(localRotation.euler + axis.normalized * angle);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = new Quaternion(localRotation.euler + eulers);
         }
     }
 

@@ -79,38 +79,15 @@ public static class WeaponData
             return;
         }
         player.weapons.Add(weapon);
-        switch (weapon)
+        Lasting(player, weapon, 1);
+        if (weapon == WeaponEnum.box_head)
         {
-            case WeaponEnum.box_head:
-                player.HP += 20;
-                break;
-            case WeaponEnum.riot:
-                player.atk_item += 20;
-                player.def_item -= 10;
-                break;
-            case WeaponEnum.rapier:
-                player.atk_item += 10;
-                break;
-            case WeaponEnum.shield:
-                player.def_item += 10;
-                break;
-            case WeaponEnum.dice:
-                player.luck_item += 20;
-                break;
-            case WeaponEnum.chip:
-                player.kingnum += 2;
-                break;
-            case WeaponEnum.endure_limb:
-                //断肢再生只用于单机
-                if (IsSinglePlayer1(player))
-                {
-                    MonoSingleton<UIManager>.Instance.EndrueLimbAwake();
-                }
-                break;
-            case WeaponEnum.dress:
-                player.luck_item += 10;
-                player.def_item += 5;
-                break;
+            player.HP += 20;
+        }
+        //断肢再生只用于单机
+        if (weapon == WeaponEnum.endure_limb && IsSinglePlayer1(player))
+        {
+            MonoSingleton<UIManager>.Instance.EndrueLimbAwake();
         }
     }
 
@@ -121,34 +98,38 @@ public static class WeaponData
         {
             return;
         }
+        Lasting(player, weapon, -1);
+        if (weapon == WeaponEnum.endure_limb && IsSinglePlayer1(player) && MonoSingleton<UIManager>.Instance.isEndrueAwake)
+        {
+            MonoSingleton<UIManager>.Instance.isEndrueAwake = false;
+            MonoSingleton<UIManager>.Instance.endrueLimbRootActive.Sleep();
+        }
+    }
+
+    //持有武器期间的加成 sign为1加上 -1去掉
+    private static void Lasting(PlayerInfo player, WeaponEnum weapon, int sign)
+    {
         switch (weapon)
         {
             case WeaponEnum.riot:
-                player.atk_item -= 20;
-                player.def_item += 10;
+                player.atk_item += 20 * sign;
+                player.def_item -= 10 * sign;
                 break;
             case WeaponEnum.rapier:
-                player.atk_item -= 10;
+                player.atk_item += 10 * sign;
                 break;
             case WeaponEnum.shield:
-                player.def_item -= 10;
+                player.def_item += 10 * sign;
                 break;
             case WeaponEnum.dice:
-                player.luck_item -= 20;
+                player.luck_item += 20 * sign;
                 break;
             case WeaponEnum.chip:
-                player.kingnum -= 2;
-                break;
-            case WeaponEnum.endure_limb:
-                if (IsSinglePlayer1(player) && MonoSingleton<UIManager>.Instance.isEndrueAwake)
-                {
-                    MonoSingleton<UIManager>.Instance.isEndrueAwake = false;
-                    MonoSingleton<UIManager>.Instance.endrueLimbRootActive.Sleep();
-                }
+                player.kingnum += 2 * sign;
                 break;
             case WeaponEnum.dress:
-                player.luck_item -= 10;
-                player.def_item -= 5;
+                player.luck_item += 10 * sign;
+                player.def_item += 5 * sign;
                 break;
         }
     }

@@ -14,49 +14,36 @@ public class GraySceenEffect : MonoBehaviour
 
     public void StartRender()
     {
-        if (rendercor != null)
-        {
-            StopCoroutine(rendercor);
-        }
-        rendercor = StartCoroutine(RenderCor());
+        Fade(1f);
     }
 
     public void RecoverRender()
     {
+        Fade(0f);
+    }
+
+    void Fade(float target)
+    {
         if (rendercor != null)
         {
             StopCoroutine(rendercor);
         }
-        rendercor = StartCoroutine(RecoverCor());
+        rendercor = StartCoroutine(FadeCor(target));
     }
 
-    IEnumerator RenderCor()
+    //每0.02秒变化0.05 渐隐完后关闭特效
+    IEnumerator FadeCor(float target)
     {
-        while (gray < 1f)
+        while (gray != target)
         {
-            gray += 0.05f;
-            if (gray > 1f)
-            {
-                gray = 1f;
-            }
+            gray = gray < target ? Mathf.Min(gray + 0.05f, target) : Mathf.Max(gray - 0.05f, target);
             SetGray();
             yield return new WaitForSeconds(0.02f);
         }
-    }
-
-    IEnumerator RecoverCor()
-    {
-        while (gray > 0f)
+        if (target == 0f)
         {
-            gray -= 0.05f;
-            if (gray < 0f)
-            {
-                gray = 0f;
-            }
-            SetGray();
-            yield return new WaitForSeconds(0.02f);
+            enabled = false;
         }
-        enabled = false;
     }
 
     void SetGray()

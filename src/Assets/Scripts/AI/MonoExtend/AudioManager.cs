@@ -8,23 +8,10 @@ public class AudioManager : MonoSingleton<AudioManager>
     public AudioClip[] audioClips;
 
     private AudioSource audioSource;
-    private bool isMute;
 
-    private void Start()
-    {
-        GetAudioSource();
-    }
-
+    //静音时AudioSource不出声
     public void PlayAudio(int index)
     {
-        if (isMute || audioClips == null || index < 0 || index >= audioClips.Length)
-        {
-            return;
-        }
-        if (audioClips[index] == null)
-        {
-            return;
-        }
         GetAudioSource().PlayOneShot(audioClips[index]);
     }
 
@@ -33,20 +20,16 @@ public class AudioManager : MonoSingleton<AudioManager>
     /// </summary>
     public bool ChangeAudio()
     {
-        isMute = !isMute;
-        GetAudioSource().mute = isMute;
-        return isMute;
+        AudioSource source = GetAudioSource();
+        source.mute = !source.mute;
+        return source.mute;
     }
 
     private AudioSource GetAudioSource()
     {
         if (audioSource == null)
         {
-            audioSource = GetComponent<AudioSource>();
-            if (audioSource == null)
-            {
-                audioSource = gameObject.AddComponent<AudioSource>();
-            }
+            audioSource = gameObject.AddComponent<AudioSource>();
         }
         return audioSource;
     }
