@@ -14,6 +14,13 @@ public class ChallengeTests
     public void StandingEveryTurnEndsInTheDefeatStatisticsThatTheSaveKeeps()
     {
         GameData data = Game.StartChallenge(4);
+        for (int i = 0; i < 1000 && !Game.Shown("StatisticsRoot"); i++)
+        {
+            Player.Click("NoPai");
+            Player.Run(1);
+        }
+        Player.Run(2.2); // the screen's error effect is over after two seconds
+        Assert.Equal(0f, Player.Find("Main Camera").GetComponent<GlitchEffect>().colorDrift);
         for (int i = 0; i < 1000 && !Game.Shown("Statistics"); i++)
         {
             Player.Click("NoPai");
@@ -35,6 +42,34 @@ public class ChallengeTests
         Assert.False(Game.Shown("GameUI"));
         Assert.Null(MonoSingleton<CardManager>.Instance.gameData);
         Assert.Equal(3, save.weapons.Length);
+    }
+
+    // The turn buttons' own scripts on a button of their own: flipped to its back at the start, face up when the
+    // turn starts, also when a flip back is cut short, and then a click plays the turn.
+    [Theory]
+    [InlineData(typeof(TurnOverActive), "Can")]
+    [InlineData(typeof(WantPaiActive), "Want")]
+    public void ATurnButtonComesFaceUpOnTheTurnAndThenPlaysIt(System.Type script, string face)
+    {
+        GameData data = Game.StartChallenge(3);
+        GameObject.FindGameObjectWithTag("AI").GetComponent<AI_02>().StopAllCoroutines();
+        data.iswant_player2 = true;
+        GameObject button = new GameObject(face);
+        button.transform.SetParent(new GameObject("TurnButton").transform, false);
+        button.AddComponent<UnityEngine.UI.Image>();
+        button.AddComponent<UnityEngine.UI.Button>();
+        Component turn = button.transform.parent.gameObject.AddComponent(script);
+        Player.Run(1);
+        script.GetMethod("TurnStart").Invoke(turn, null);
+        Player.Run(0.1);
+        script.GetMethod("TurnEnd").Invoke(turn, null);
+        Player.Run(0.04);
+        script.GetMethod("TurnStart").Invoke(turn, null);
+        Player.Run(1);
+
+        Assert.Equal(0f, button.transform.rotation.eulerAngles.x);
+        button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.Equal(PlayerEnum.player2, data.currentPlayer);
     }
 
     [Theory]

@@ -53,11 +53,19 @@ public class KingTests
         return Player.Find(king).transform.parent.parent.name == row;
     }
 
+    static void AtItsSlot(string name)
+    {
+        Transform t = Player.Find(name).transform;
+        Assert.True(Vector3.Distance(t.position, t.parent.position) < 0.01f, name + " is not at its slot");
+    }
+
     [Fact]
     public void AKingDraggedOntoTheTableChangesTheRound()
     {
         GameData data = Game.StartChallenge(3);
         Assert.Equal(Me, data.currentPlayer);
+        AtItsSlot("Down/Slot1/king(Clone)");
+        AtItsSlot("PaiDown/Pai1/" + Player.Find("PaiDown/Pai1").GetComponentInChildren<PaiActive>().name);
         Give(4, Me);
         int kings = data.king_count_down;
 
@@ -103,6 +111,8 @@ public class KingTests
         Assert.Equal(score - last + theirs, data.score_down);
         Assert.Equal(upScore - theirs + 2, data.score_up);
         Assert.True(Game.Shown("PaiDown/Pai" + data.pai_count_down + "/pai_" + theirs + "(Clone)"));
+        Player.Run(2);
+        AtItsSlot("PaiDown/Pai" + data.pai_count_down + "/pai_" + theirs + "(Clone)");
 
         string nts = Give(5, Ai);
         Player.Find(nts).GetComponent<KingActive>().AutoPop(null);
@@ -121,6 +131,24 @@ public class KingTests
         Player.Click("NoPai");
         Assert.Equal(new[] { BuffEnum.red_def }, data.player1.buffs.ToArray());
         Assert.Empty(data.player2.buffs);
+    }
+
+    [Fact]
+    public void TheAiPlaysN17OnlyOnceItsFaultIsDone()
+    {
+        GameData data = Begin();
+        string fault = Give(2, Ai), n17 = Give(4, Ai);
+        data.score_down = 20;
+        data.score_down_zero = 3; // the AI sees 17: one more card would pass 17, not 21
+        data.iswant_player2 = true;
+        MonoSingleton<CardManager>.Instance.RoundChange(false);
+        Player.Run(1.2);
+        Assert.Equal("Fault", Sprite(fault));
+        Assert.Equal("king_back", Sprite(n17));
+
+        Player.Run(3);
+        Assert.Equal(new[] { BuffEnum.fault }, data.player1.buffs.ToArray());
+        Assert.Equal(17, data.max_score_pai);
     }
 
     [Fact]

@@ -27,6 +27,15 @@ public class StartScreenTests
         Assert.Equal("退出游戏", Game.Text("Quit/Label"));
         Assert.False(Game.Shown("CreateRoom"));
 
+        Player.Click("Online");
+        Player.Click("Back"); // while the room buttons still slide in
+        Player.Run(1);
+        Player.Click("Online");
+        Player.Run(1);
+        Assert.Equal(new Vector3(0, 100, 0), Player.Find("CreateRoom").transform.localPosition);
+        Player.Click("Back");
+        Player.Run(1);
+
         Player.Click("Quit");
         Assert.True(Application.isQuitting);
     }

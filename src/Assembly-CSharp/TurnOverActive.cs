@@ -64,12 +64,14 @@ public class TurnOverActive : MonoBehaviour
 
 	public void TurnStart()
 	{
+		base.StopAllCoroutines();
 		base.StartCoroutine(this.TurnToFace());
 	}
 
 
 	public void TurnEnd()
 	{
+		base.StopAllCoroutines();
 		base.StartCoroutine(this.TurnToBack());
 	}
 
@@ -99,7 +101,7 @@ public class TurnOverActive : MonoBehaviour
 			yield return new WaitForSeconds(0.02f);
 		}
 		this.can.GetComponent<Image>().color = this.can_color;
-		while (this.can.rotation.eulerAngles.x >= 0f)
+		while (this.can.rotation.eulerAngles.x > 0f)
 		{
 			this.can.Rotate(Vector3.right, -20f);
 			yield return new WaitForSeconds(0.02f);

@@ -101,7 +101,7 @@ public class WantPaiActive : MonoBehaviour
 			yield return new WaitForSeconds(0.02f);
 		}
 		this.want.GetComponent<Image>().color = this.can_color;
-		while (this.want.rotation.eulerAngles.x >= 0f)
+		while (this.want.rotation.eulerAngles.x > 0f)
 		{
 			this.want.Rotate(Vector3.right, -20f);
 			yield return new WaitForSeconds(0.02f);

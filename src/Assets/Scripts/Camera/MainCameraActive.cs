@@ -220,6 +220,7 @@ public class MainCameraActive : MonoSingleton<MainCameraActive>
             glitchEffect.colorDrift += 0.0001f + add;
              glitchEffect.scanLineJitter += 0.0001f + add;
             add += 0.0003f;
+            i++;
             yield return new WaitForSeconds(0.02f);
             
         }

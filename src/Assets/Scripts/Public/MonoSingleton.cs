@@ -21,7 +21,7 @@ public class MonoSingleton<T>:MonoBehaviour where T:MonoSingleton<T>
         }
     }
 
-    private void Awake()
+    protected virtual void Awake()
     {
         DontDestroyOnLoad(gameObject);
     }

@@ -20,7 +20,7 @@ public class PaiActive : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (state == PaiStateEnum.normal)
+        if (state == PaiStateEnum.pop)
         {
             Move();
         }

@@ -120,6 +120,10 @@ public class AI_02 : AI
                         }
                     }
                 }
+                while (!isKingDone)
+                {
+                    yield return new WaitForSeconds(0.5f);
+                }
                 //2.释放N17
                 if (gameData.score_up <= 17 && gameData.max_score_pai != 17 &&pais.Count>0 && gameData.score_down_noking+pais[0]>17)
                 {

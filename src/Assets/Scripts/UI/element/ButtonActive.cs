@@ -17,11 +17,12 @@ public class ButtonActive : MonoBehaviour {
 	
 	public void Show()
     {
-        pos = transform.localPosition;
         if (showcor != null)
         {
             StopCoroutine(showcor);
+            transform.localPosition = pos;
         }
+        pos = transform.localPosition;
         showcor = StartCoroutine(ShowCor());
     }
 

@@ -14,8 +14,9 @@ public class GameManager : MonoSingleton<GameManager>
 
 
     #region Unity回调方法
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         if (!SaveDataHelper.isExist(Application.persistentDataPath + "save"))
         {
             MonoSingleton<SourceManager>.Instance.SavesaveData(new SaveData(1, 0, "player1", new WeaponEnum[] { WeaponEnum.knife_blood, WeaponEnum.shield, WeaponEnum.rapier }));

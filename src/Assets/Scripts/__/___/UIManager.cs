@@ -129,13 +129,14 @@ public class UIManager : MonoSingleton<UIManager>
 
     public void InitPlayerUI(PlayerInfo playerInfo)
     {
-        player2 = playerInfo;
         if (playerInfo.playerType == PlayerEnum.player1)
         {
+            player1 = playerInfo;
             player1UIActive.InitPlayerInfo(playerInfo.head_name, playerInfo.name, player1.weapons, playerInfo.HP, player1.buffs, MonoSingleton<GameManager>.Instance.saveData.player_name);
         }
         else
         {
+            player2 = playerInfo;
             player2UIActive.InitPlayerInfo(playerInfo.head_name, playerInfo.name, player2.weapons, playerInfo.HP, player2.buffs, player2.name);
         }
     }
@@ -532,7 +533,7 @@ public class UIManager : MonoSingleton<UIManager>
     // 牌飞行
     IEnumerator KingMove(RectTransform king, Vector3 tarPos)
     {
-        while (king.localPosition.x > (0.001f))
+        while (Vector3.Distance(king.localPosition, tarPos) > 0.001f)
         {
             king.localPosition = Vector3.Lerp(king.localPosition, tarPos, 0.1f);
             yield return new WaitForEndOfFrame();
