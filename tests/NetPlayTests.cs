@@ -43,6 +43,17 @@ public class NetPlayTests
 
         public void Send(params string[] lines) => process.StandardInput.Write(string.Join("\n", lines) + "\n");
 
+        // A shell in this copy's namespace, reading lines from its standard input.
+        public Process Bash(string script)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("nsenter", "-t " + process.Id + " -n bash -c \"" + script + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardInput = true;
+            Process bash = Process.Start(start);
+            bash.StandardInput.AutoFlush = true;
+            return bash;
+        }
+
         public string Look()
         {
             int from = Text.Length;
@@ -102,6 +113,14 @@ public class NetPlayTests
 
     static string Hp(string screen, string player) => Regex.Match(screen, player + "Root/HP: (-?\\d+)").Groups[1].Value;
 
+    // The messages, as the game's own serializer writes them, one after the other in a file.
+    static string Written(string dir, params NetData[] messages)
+    {
+        string file = Path.Combine(dir, Guid.NewGuid().ToString("N"));
+        File.WriteAllBytes(file, messages.SelectMany(SerializeHelper.Serialize).ToArray());
+        return file;
+    }
+
     static SaveData Save(Copy copy) => (SaveData)SerializeHelper.DeSerialize(File.ReadAllBytes(copy.Save));
 
     [Fact]
@@ -152,6 +171,73 @@ public class NetPlayTests
             b.Send("click CancelSearch"); // after a game too
             b.Until("JoinRoom (");
         });
+    }
+
+    // A peer made of bash in A's namespace: it searches and then takes its time to connect, sends two
+    // messages in one write, and leaves; then, in a second game, it chooses its weapon after A.
+    [Fact]
+    public void ARoomServesASlowPeerTwoMessagesAtOnceItsLeavingAndASecondGame()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "pr-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        NetData info = new NetData(NetEnum.info, new PlayerInfoNetData("peer", 100));
+        NetData weapon = new NetData(NetEnum.active, "weapon:" + WeaponData.GetWeaponDic()[WeaponEnum.rapier]) { index = 1 };
+        try
+        {
+            using (Copy a = new Copy(Path.Combine(dir, "a")))
+            {
+                a.Until("CreateRoom (");
+                Func<Process> connect = () =>
+                {
+                    OpenRoom(a);
+                    a.Bash("cat " + Written(dir, new NetData(NetEnum.connection, "127.0.0.1")) + " > /dev/udp/127.0.0.1/2333").WaitForExit();
+                    a.Until("发现连接请求"); // and the game goes on while nobody connects
+                    Process peer = a.Bash("exec 3<>/dev/tcp/127.0.0.1/2333 && { cat <&3 >/dev/null & while read f; do cat $f >&3; done; kill $!; }");
+                    a.Until("等待玩家数据");
+                    a.Send("wait 2"); // A's own data goes out one second after the connection
+                    a.Look();
+                    return peer;
+                };
+
+                using (Process peer = connect())
+                {
+                    peer.StandardInput.WriteLine(Written(dir, info, weapon));
+                    a.Until("Weapon0 (");
+                    a.Send("click Weapon0", "click WeaponOK");
+                    a.Until("PaiDown/Pai1/");
+                    peer.StandardInput.Close();
+                    peer.WaitForExit();
+                    a.Until("数据传输错误");
+                }
+                a.Send("click MenuArrow", "click MainMenu", "wait 3", "click Online");
+
+                using (Process peer = connect())
+                {
+                    peer.StandardInput.WriteLine(Written(dir, info));
+                    a.Until("Weapon0 (");
+                    a.Send("click Weapon0", "click WeaponOK", "wait 8");
+                    Assert.DoesNotContain("PaiDown/Pai1/", a.Look());
+                    peer.StandardInput.WriteLine(Written(dir, weapon));
+                    a.Until("PaiDown/Pai1/");
+                    peer.StandardInput.Close();
+                    peer.WaitForExit();
+                }
+            }
+        }
+        finally
+        {
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+    }
+
+    [Fact]
+    public void WorkHandedToTheMainThreadBeforeTheHelperStartsIsDone()
+    {
+        Game.Start();
+        bool done = false;
+        MonoSingleton<AccrossThreadHelper>.Instance.AddDelegate(() => done = true);
+        Player.Run(0.2);
+        Assert.True(done);
     }
 
     [Fact]

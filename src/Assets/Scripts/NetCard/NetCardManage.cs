@@ -33,6 +33,8 @@ public class NetCardManage : MonoSingleton<NetCardManage>
     public void StartGame(PlayerInfo player1, PlayerInfo player2)
     {
         isDealing = false;
+        player1SelectWeaponOK = false;
+        player2SelectWeaponOK = false;
         MonoSingleton<UIManager>.Instance.netConnectUIRootActive.isStart = true;
         km = MonoSingleton<CardManager>.Instance.km;
         mask = MonoSingleton<UIManager>.Instance.blackmask.gameObject;

@@ -5,11 +5,9 @@ using UnityEngine;
 public class AccrossThreadHelper : MonoSingleton<AccrossThreadHelper>
 {
     public delegate void AccrossThreadFunc();
-    private List<AccrossThreadFunc> delegateList; 
+    private List<AccrossThreadFunc> delegateList = new List<AccrossThreadFunc>();
     void Start()
     {
-        delegateList = new List<AccrossThreadFunc>();
-
         StartCoroutine(Done());
     }
     

@@ -38,4 +38,12 @@ public static class SerializeHelper
         ms.Close();
         return mdata;
     }
+
+    /// <summary>
+    /// 反序列化：从数据流读出一个对象，只读它自己的字节
+    /// </summary>
+    public static object DeSerialize(Stream stream)
+    {
+        return new BinaryFormatter().Deserialize(stream);
+    }
 }

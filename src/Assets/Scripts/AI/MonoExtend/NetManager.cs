@@ -252,7 +252,7 @@ public class NetManager : MonoSingleton<NetManager>{
     /// <summary>
     /// 创建服务器
     /// </summary>
-    private void CreateSever()
+    private IEnumerator CreateSever()
     {
         t.Abort();
         tcpListener = new TcpListener(new IPEndPoint(IPAddress.Parse(ip), 2333));
@@ -260,6 +260,10 @@ public class NetManager : MonoSingleton<NetManager>{
         SendSearchMessageToClient(new NetData(NetEnum.connection, this.ip));
         mySocket.Close();
         TcpClient client = null;
+        while (!tcpListener.Pending())
+        {
+            yield return null;
+        }
         try
         {
             client = tcpListener.AcceptTcpClient();
@@ -267,7 +271,7 @@ public class NetManager : MonoSingleton<NetManager>{
         catch
         {
             netConnectUIRootActive.ShowText("建立tcp连接出错。。。");
-            return;
+            yield break;
         }
         
         networkStream = client.GetStream();
@@ -313,14 +317,12 @@ public class NetManager : MonoSingleton<NetManager>{
     /// </summary>
     private void ReciveMessageFromClient()
     {
-        byte[] data = new byte[1024];
         while (curNetModeEnum == NetModeEnum.sever)
         {
             try
             {
-                int length = networkStream.Read(data, 0, 1024);
                 //反序列化数据包
-                NetData netData = (NetData)SerializeHelper.DeSerialize(data);
+                NetData netData = (NetData)SerializeHelper.DeSerialize(networkStream);
                 
                 HandleMessageFromClient(netData, null);
             }
@@ -354,7 +356,7 @@ public class NetManager : MonoSingleton<NetManager>{
                 {
                     netConnectUIRootActive.ShowText("发现连接请求。。。");
 
-                    CreateSever();
+                    StartCoroutine(CreateSever());
 
                 });
             }
@@ -567,10 +569,8 @@ public class NetManager : MonoSingleton<NetManager>{
         {
             try
             {
-                byte[] data = new byte[1024];
-                int length = networkStream.Read(data, 0, 1024);
                 //反序列化数据包
-                NetData netData = (NetData)SerializeHelper.DeSerialize(data);
+                NetData netData = (NetData)SerializeHelper.DeSerialize(networkStream);
 
                 HandleMessageFromSever(netData);
             }
