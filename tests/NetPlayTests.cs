@@ -209,7 +209,7 @@ public class NetPlayTests
                     peer.WaitForExit();
                     a.Until("数据传输错误");
                 }
-                a.Send("click MenuArrow", "click MainMenu", "wait 3", "click Online");
+                a.Send("wait 21", "click MenuArrow", "click MainMenu", "wait 3", "click Online"); // after A has sent again to the gone peer
 
                 using (Process peer = connect())
                 {

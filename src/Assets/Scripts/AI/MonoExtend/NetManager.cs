@@ -293,7 +293,14 @@ public class NetManager : MonoSingleton<NetManager>{
             return;
         }
         byte[] bytes = SerializeHelper.Serialize(netData);
-        networkStream.Write(bytes, 0, bytes.Length);
+        try
+        {
+            networkStream.Write(bytes, 0, bytes.Length);
+        }
+        catch
+        {
+            netConnectUIRootActive.ShowText("数据传输错误。。。");
+        }
     }
 
     /// <summary>
@@ -595,7 +602,14 @@ public class NetManager : MonoSingleton<NetManager>{
             return;
         }
         byte[] bytes = SerializeHelper.Serialize(netData);
-        networkStream.Write(bytes, 0, bytes.Length);
+        try
+        {
+            networkStream.Write(bytes, 0, bytes.Length);
+        }
+        catch
+        {
+            netConnectUIRootActive.ShowText("数据传输错误。。。");
+        }
 
     }
 
