@@ -17,7 +17,7 @@ public class StartButtonActive : UIActive
 	{
 		base.Init();
 		this.button = base.GetComponent<Button>();
-		this.button.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClick));
+		this.button.onClick.AddListener(this.OnClick);
 	}
 
 

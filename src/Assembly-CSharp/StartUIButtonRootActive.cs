@@ -15,7 +15,7 @@ public class StartUIButtonRootActive : MonoBehaviour
 		this.buttons[0].button.onClick.AddListener(delegate()
 		{
 			MonoSingleton<AudioManager>.Instance.PlayAudio(0);
-			MonoSingleton<UIManager>.Instance.interfaceUIRootActive.ShowMessage("挑战模式开始载入。。", new Action(this.StartChallenge));
+			MonoSingleton<UIManager>.Instance.interfaceUIRootActive.ShowMessage("挑战模式开始载入。。", this.StartChallenge);
 			this.DisAllButton();
 		});
 		this.buttons[1].button.onClick.AddListener(delegate()
@@ -147,6 +147,5 @@ public class StartUIButtonRootActive : MonoBehaviour
 			yield return new WaitForSeconds(0.5f);
 		}
 		this.showmaincor = null;
-		yield break;
 	}
 }

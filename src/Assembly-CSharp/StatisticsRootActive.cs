@@ -72,10 +72,7 @@ public class StatisticsRootActive : MonoBehaviour
 		string winss = MonoSingleton<SourceManager>.Instance.LoadTxt("net_win");
 		print(winss);
 		this.InterText.text = string.Empty;
-		string[] wins = winss.Split(new char[]
-		{
-			'\n'
-		});
+		string[] wins = winss.Split('\n');
 		int count = 0;
 		while (count < wins.Length)
 		{
@@ -89,13 +86,11 @@ public class StatisticsRootActive : MonoBehaviour
 			}
 			if (count == 2)
 			{
-				Text interText = this.InterText;
-				interText.text = interText.text + "<color=red>" + MonoSingleton<GameManager>.Instance.saveData.net_win_num + "</color>";
+				this.InterText.text += "<color=red>" + MonoSingleton<GameManager>.Instance.saveData.net_win_num + "</color>";
 			}
 			if (count == 3)
 			{
-				Text interText2 = this.InterText;
-				interText2.text = interText2.text + "<color=red>" + MonoSingleton<GameManager>.Instance.saveData.net_lose_num + "</color>";
+				this.InterText.text += "<color=red>" + MonoSingleton<GameManager>.Instance.saveData.net_lose_num + "</color>";
 			}
 			this.InterText.text += '\n';
 			count++;
@@ -122,10 +117,7 @@ public class StatisticsRootActive : MonoBehaviour
 		this.mask.SetActive(true);
 		string winss = MonoSingleton<SourceManager>.Instance.LoadTxt("net_lose");
 		this.InterText.text = string.Empty;
-		string[] wins = winss.Split(new char[]
-		{
-			'\n'
-		});
+		string[] wins = winss.Split('\n');
 		int count = 0;
 		while (count < wins.Length)
 		{
@@ -139,13 +131,11 @@ public class StatisticsRootActive : MonoBehaviour
 			}
 			if (count == 2)
 			{
-				Text interText = this.InterText;
-				interText.text = interText.text + "<color=red>" + MonoSingleton<GameManager>.Instance.saveData.net_win_num + "</color>";
+				this.InterText.text += "<color=red>" + MonoSingleton<GameManager>.Instance.saveData.net_win_num + "</color>";
 			}
 			if (count == 3)
 			{
-				Text interText2 = this.InterText;
-				interText2.text = interText2.text + "<color=red>" + MonoSingleton<GameManager>.Instance.saveData.net_lose_num + "</color>";
+				this.InterText.text += "<color=red>" + MonoSingleton<GameManager>.Instance.saveData.net_lose_num + "</color>";
 			}
 			this.InterText.text += '\n';
 			count++;
@@ -178,7 +168,7 @@ public class StatisticsRootActive : MonoBehaviour
 		this.InterText.text = string.Empty;
 		int jinyan = (gameData.defeateEnemyCount + gameData.plaeyrDemage / 100) * 10;
 		MonoSingleton<GameManager>.Instance.saveData.jinyan += jinyan;
-		int lv = (int)Mathf.Floor((float)(MonoSingleton<GameManager>.Instance.saveData.jinyan / 100)) + 1;
+		int lv = (int)Mathf.Floor(MonoSingleton<GameManager>.Instance.saveData.jinyan / 100) + 1;
 		bool repackage = false;
 		string thewaepon = string.Empty;
 		if (MonoSingleton<GameManager>.Instance.saveData.lv < lv)
@@ -198,10 +188,7 @@ public class StatisticsRootActive : MonoBehaviour
 			}
 		}
 		MonoSingleton<GameManager>.Instance.saveData.lv = lv;
-		string[] wins = winss.Split(new char[]
-		{
-			'\n'
-		});
+		string[] wins = winss.Split('\n');
 		int count = 0;
 		while (count < wins.Length)
 		{
@@ -271,7 +258,7 @@ public class StatisticsRootActive : MonoBehaviour
 		while (count < 40)
 		{
 			GameObject uigo = UnityEngine.Object.Instantiate<GameObject>(this.errorUI, this.parent);
-			uigo.transform.localPosition = new Vector3((float)UnityEngine.Random.Range(-400, 400), (float)UnityEngine.Random.Range(-200, 220), 0f);
+			uigo.transform.localPosition = new Vector3(UnityEngine.Random.Range(-400, 400), UnityEngine.Random.Range(-200, 220), 0f);
 			yield return new WaitForSeconds(0.5f - add);
 			add += 0.07f;
 			count++;
@@ -286,7 +273,7 @@ public class StatisticsRootActive : MonoBehaviour
 		bool repackage = false;
 		int jinyan = (gameData.defeateEnemyCount + 5 + gameData.plaeyrDemage / 100) * 10;
 		MonoSingleton<GameManager>.Instance.saveData.jinyan += jinyan;
-		int lv = (int)Mathf.Floor((float)(MonoSingleton<GameManager>.Instance.saveData.jinyan / 100)) + 1;
+		int lv = (int)Mathf.Floor(MonoSingleton<GameManager>.Instance.saveData.jinyan / 100) + 1;
 		string thewaepon = string.Empty;
 		if (MonoSingleton<GameManager>.Instance.saveData.lv < lv)
 		{
@@ -305,10 +292,7 @@ public class StatisticsRootActive : MonoBehaviour
 			}
 		}
 		MonoSingleton<GameManager>.Instance.saveData.lv = lv;
-		string[] errorsss = errorss.Split(new char[]
-		{
-			'\n'
-		});
+		string[] errorsss = errorss.Split('\n');
 		while (count < errorsss.Length)
 		{
 			this.InterText.text += '>';

@@ -50,6 +50,5 @@ public class TitleUIActive : MonoBehaviour
 			this.titleText.text += this.s[i];
 			yield return new WaitForSeconds(0.02f);
 		}
-		yield break;
 	}
 }

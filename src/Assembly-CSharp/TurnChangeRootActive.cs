@@ -67,7 +67,6 @@ public class TurnChangeRootActive : MonoBehaviour
 			yield return new WaitForSeconds(0.02f);
 		}
 		this.background.localPosition = this.backPos;
-		yield break;
 	}
 
 
@@ -80,7 +79,6 @@ public class TurnChangeRootActive : MonoBehaviour
 			yield return new WaitForSeconds(0.02f);
 		}
 		this.background.localPosition = pos;
-		yield break;
 	}
 
 

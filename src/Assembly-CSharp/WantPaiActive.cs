@@ -39,7 +39,7 @@ public class WantPaiActive : MonoBehaviour
 		this.button = this.want.gameObject.GetComponent<Button>();
 		this.image = this.want.GetComponent<Image>();
 		this.can_color = this.image.color;
-		this.button.onClick.AddListener(new UnityEngine.Events.UnityAction(this.TurnChange));
+		this.button.onClick.AddListener(this.TurnChange);
 		this.isMyTurn = false;
 		base.StartCoroutine(this.TurnToBack());
 	}
@@ -89,7 +89,6 @@ public class WantPaiActive : MonoBehaviour
 			this.want.Rotate(Vector3.right, 20f);
 			yield return new WaitForSeconds(0.02f);
 		}
-		yield break;
 	}
 
 
@@ -107,6 +106,5 @@ public class WantPaiActive : MonoBehaviour
 			yield return new WaitForSeconds(0.02f);
 		}
 		this.isMyTurn = true;
-		yield break;
 	}
 }
