@@ -91,7 +91,7 @@ public class WeaponBookRootActive : MonoBehaviour
             }
             else
             {
-                if(curIndex > WeaponData.GetData().Length - 1)
+                if(curIndex > weapons_count)
                 {
                     images[i].sprite = MonoSingleton<SourceManager>.Instance.LoadWeapon("none");
                     arrow_down.SetActive(false);
