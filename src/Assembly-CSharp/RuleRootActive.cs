@@ -38,20 +38,20 @@ public class RuleRootActive : MonoBehaviour
 	public void PopDown()
 	{
 		MonoSingleton<AudioManager>.Instance.PlayAudio(2);
-		int i = 1;
-		this.gameData.score_down += i;
-		this.gameData.score_down_zero = i;
-		PaiActive component = UnityEngine.Object.Instantiate<GameObject>(MonoSingleton<CardManager>.Instance.pais[i]).GetComponent<PaiActive>();
-		this.record.Add(component.gameObject);
-		MonoSingleton<UIManager>.Instance.PopPai(PlayerEnum.player1, 1, component);
+		int drawNumber = 1;
+		this.gameData.score_down += drawNumber;
+		this.gameData.score_down_zero = drawNumber;
+		PaiActive pai = UnityEngine.Object.Instantiate<GameObject>(MonoSingleton<CardManager>.Instance.pais[drawNumber]).GetComponent<PaiActive>();
+		this.record.Add(pai.gameObject);
+		MonoSingleton<UIManager>.Instance.PopPai(PlayerEnum.player1, 1, pai);
 		this.gameData.pai_count_down++;
-		i = 2;
-		this.gameData.score_up += i;
-		this.gameData.score_up_zero = i;
-		component = UnityEngine.Object.Instantiate<GameObject>(MonoSingleton<CardManager>.Instance.pais[i]).GetComponent<PaiActive>();
-		this.record.Add(component.gameObject);
-		MonoSingleton<UIManager>.Instance.PopPai(PlayerEnum.player2, 1, component);
-		component.Hide();
+		drawNumber = 2;
+		this.gameData.score_up += drawNumber;
+		this.gameData.score_up_zero = drawNumber;
+		pai = UnityEngine.Object.Instantiate<GameObject>(MonoSingleton<CardManager>.Instance.pais[drawNumber]).GetComponent<PaiActive>();
+		this.record.Add(pai.gameObject);
+		MonoSingleton<UIManager>.Instance.PopPai(PlayerEnum.player2, 1, pai);
+		pai.Hide();
 		this.gameData.pai_count_up++;
 		MonoSingleton<UIManager>.Instance.FreshenPlayerScore(this.gameData);
 	}
@@ -67,9 +67,9 @@ public class RuleRootActive : MonoBehaviour
 	{
 		MonoSingleton<AudioManager>.Instance.PlayAudio(2);
 		this.gameData.FreshScore(4, PlayerEnum.player1);
-		PaiActive component = UnityEngine.Object.Instantiate<GameObject>(MonoSingleton<CardManager>.Instance.pais[4]).GetComponent<PaiActive>();
-		this.record.Add(component.gameObject);
-		MonoSingleton<UIManager>.Instance.PopPai(PlayerEnum.player1, 2, component);
+		PaiActive pai = UnityEngine.Object.Instantiate<GameObject>(MonoSingleton<CardManager>.Instance.pais[4]).GetComponent<PaiActive>();
+		this.record.Add(pai.gameObject);
+		MonoSingleton<UIManager>.Instance.PopPai(PlayerEnum.player1, 2, pai);
 		this.gameData.pai_count_down++;
 	}
 
@@ -79,16 +79,16 @@ public class RuleRootActive : MonoBehaviour
 		this.gameData.playerGetKings++;
 		int num = UnityEngine.Random.Range(0, this.gameData.player1.kings.Count);
 		num = this.gameData.player1.kings[num];
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.king);
-		gameObject.SetActive(true);
-		Image component = gameObject.GetComponent<Image>();
-		component.sprite = MonoSingleton<UIManager>.Instance.kingSprites[num];
-		component.raycastTarget = true;
-		KingActive kingActive = KingBaseData.AddActive(num, gameObject);
+		GameObject kingobj = UnityEngine.Object.Instantiate<GameObject>(this.king);
+		kingobj.SetActive(true);
+		Image image = kingobj.GetComponent<Image>();
+		image.sprite = MonoSingleton<UIManager>.Instance.kingSprites[num];
+		image.raycastTarget = true;
+		KingActive kingActive = KingBaseData.AddActive(num, kingobj);
 		kingActive.meltMaterial = MonoSingleton<CardManager>.Instance.km;
 		kingActive.KInfo.player = PlayerEnum.player1;
-		this.record.Add(gameObject);
-		MonoSingleton<UIManager>.Instance.PopKing(false, this.gameData.king_count_down, gameObject);
+		this.record.Add(kingobj);
+		MonoSingleton<UIManager>.Instance.PopKing(false, this.gameData.king_count_down, kingobj);
 		this.gameData.king_count_down++;
 		MonoSingleton<UIManager>.Instance.PlayerDataFreshen(PlayerEnum.player1, this.gameData);
 	}
