@@ -29,7 +29,7 @@ public class NetPlayTests
             start.RedirectStandardInput = start.RedirectStandardOutput = start.RedirectStandardError = true;
             start.StandardOutputEncoding = Encoding.UTF8;
             start.EnvironmentVariables["PR_DATA_PATH"] = Path.Combine(dir, "data");
-            Save = Path.Combine(dir, "datasave");
+            Save = Path.Combine(dir, "data", "save");
             process = Process.Start(start);
             process.StandardInput.AutoFlush = true;
             process.OutputDataReceived += (s, e) => { lock (output) output.Append(e.Data + "\n"); };

@@ -24,7 +24,7 @@ public class WeaponTests
         string path = Path.Combine(Path.GetTempPath(), "pr-tests", Guid.NewGuid().ToString("N"), "data");
         Directory.CreateDirectory(path);
         SaveDataHelper.SaveData(SerializeHelper.Serialize(new SaveData(3, 200, "player1",
-            new[] { WeaponEnum.dress, WeaponEnum.box_head, WeaponEnum.chip, WeaponEnum.riot, WeaponEnum.rapier })), path + "save");
+            new[] { WeaponEnum.dress, WeaponEnum.box_head, WeaponEnum.chip, WeaponEnum.riot, WeaponEnum.rapier })), Path.Combine(path, "save"));
         Game.Start(path);
         Player.Run(6);
         Player.Click("Interface");

@@ -33,6 +33,10 @@ public class MainCameraActive : MonoSingleton<MainCameraActive>
         {
             return;
         }
+        if (startcor != null)
+        {
+            StopCoroutine(startcor);
+        }
         startcor = StartCoroutine(startCor());
         glitchOn = true;
     }

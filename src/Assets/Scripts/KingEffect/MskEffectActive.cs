@@ -12,6 +12,7 @@ public class MskEffectActive : MonoBehaviour
     bool isRender;
 
     Coroutine rendercor;
+    Coroutine disrendercor;
     void Start()
     {
         isRender = false;   
@@ -25,13 +26,17 @@ public class MskEffectActive : MonoBehaviour
     public void StartRender()
     {
         mskFactor = 400;
+        if (disrendercor != null)
+        {
+            StopCoroutine(disrendercor);
+        }
         rendercor=  StartCoroutine(RenderCor());
     }
 
     public void StopRender()
     {
         StopCoroutine(rendercor);
-        StartCoroutine(DisRenderCor());
+        disrendercor = StartCoroutine(DisRenderCor());
     }
 
     IEnumerator RenderCor()

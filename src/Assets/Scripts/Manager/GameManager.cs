@@ -17,7 +17,7 @@ public class GameManager : MonoSingleton<GameManager>
     protected override void Awake()
     {
         base.Awake();
-        if (!SaveDataHelper.isExist(Application.persistentDataPath + "save"))
+        if (!SaveDataHelper.isExist(Application.persistentDataPath + "/save"))
         {
             MonoSingleton<SourceManager>.Instance.SavesaveData(new SaveData(1, 0, "player1", new WeaponEnum[] { WeaponEnum.knife_blood, WeaponEnum.shield, WeaponEnum.rapier }));
         }

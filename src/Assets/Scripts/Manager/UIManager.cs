@@ -221,11 +221,19 @@ public class UIManager : MonoSingleton<UIManager>
 
         if (gamedata.currentPlayer == PlayerEnum.player1 || gamedata.turn_count == 0)
         {
-            StartCoroutine(FreshenPlayerScoreCor(gamedata.score_down_last, gamedata.score_down, gamedata.max_score_pai, player1ScoreText));
+            if (freshenPlayer1ScoreCor != null)
+            {
+                StopCoroutine(freshenPlayer1ScoreCor);
+            }
+            freshenPlayer1ScoreCor = StartCoroutine(FreshenPlayerScoreCor(gamedata.score_down_last, gamedata.score_down, gamedata.max_score_pai, player1ScoreText));
         }
         else
         {
-            StartCoroutine(FreshenPlayerScoreCor(gamedata.score_up_last - gamedata.score_up_zero, gamedata.score_up_noking, gamedata.max_score_pai, player2ScoreText));
+            if (freshenPlayer2ScoreCor != null)
+            {
+                StopCoroutine(freshenPlayer2ScoreCor);
+            }
+            freshenPlayer2ScoreCor = StartCoroutine(FreshenPlayerScoreCor(gamedata.score_up_last - gamedata.score_up_zero, gamedata.score_up_noking, gamedata.max_score_pai, player2ScoreText));
         }
     }
 

@@ -184,7 +184,7 @@ public class SourceManager : MonoSingleton<SourceManager>
     {
 
         byte[] bytes;
-        if(SaveDataHelper.LoadSaveData(Application.persistentDataPath+"save",out bytes))
+        if(SaveDataHelper.LoadSaveData(Application.persistentDataPath+"/save",out bytes))
         {
             return (SaveData)SerializeHelper.DeSerialize(bytes);
         }
@@ -199,7 +199,7 @@ public class SourceManager : MonoSingleton<SourceManager>
 
         try
         {
-            SaveDataHelper.SaveData(SerializeHelper.Serialize(saveData), Application.persistentDataPath + "save");
+            SaveDataHelper.SaveData(SerializeHelper.Serialize(saveData), Application.persistentDataPath + "/save");
             return true;
         }
         catch

@@ -53,6 +53,8 @@ public class WeaponBookRootActive : MonoBehaviour
 
 
         }
+        if (curIndex > weapons_count)
+            arrow_down.SetActive(false);
 
     }
 
@@ -154,6 +156,8 @@ public class WeaponBookRootActive : MonoBehaviour
                 curIndex++;
             }
         }
+        if (curIndex > weapons_count)
+            arrow_down.SetActive(false);
     }
 
     public void BackToMainMenu()

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class PaiActive : MonoBehaviour
 {
@@ -156,7 +157,8 @@ public class PaiActive : MonoBehaviour
     //材质修改
     public void Melt()
     {
-        m = GetComponent<Material>();
+        m = GetComponent<Image>().material;
+        StartCoroutine(MeltCor());
     }
     IEnumerator MeltCor()
     {
