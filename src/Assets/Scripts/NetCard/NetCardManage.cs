@@ -267,7 +267,7 @@ public class NetCardManage : MonoSingleton<NetCardManage>
             kingactive.meltMaterial = km;
             kingactive.isnet = true;
             kingactive.KInfo.active = KingBaseData.GetData()[j];
-            kingactive.index = king_obj_down.Count;
+            kingactive.index = king_obj_up.Count;
             kingobj.GetComponent<KingActive>().KInfo.player = PlayerEnum.player2;
             king_obj_up.Add(kingobj);
             MonoSingleton<UIManager>.Instance.PopKing(true, gameData.king_count_up, kingobj);

@@ -19,11 +19,19 @@ public class AccrossThreadHelper : MonoSingleton<AccrossThreadHelper>
             {
                 lock (delegateList)
                 {
-                    foreach (AccrossThreadFunc i in delegateList)
-                    {
-                        i();
-                    }
+                    AccrossThreadFunc[] funcs = delegateList.ToArray();
                     delegateList.Clear();
+                    foreach (AccrossThreadFunc i in funcs)
+                    {
+                        try
+                        {
+                            i();
+                        }
+                        catch (System.Exception e)
+                        {
+                            Debug.LogException(e);
+                        }
+                    }
                 }
             }
             yield return new WaitForSeconds(0.1f);

@@ -64,7 +64,7 @@ public class NetManager : MonoSingleton<NetManager>{
         }
         clientIndex = 0;
         severIndex = 0;
-        severEP = null; clientEP = null;
+        severEP = null; clientEP = null; networkStream = null;
         curNetModeEnum = NetModeEnum.none;
         
         if(netConnectUIRootActive!=null)
@@ -120,11 +120,11 @@ public class NetManager : MonoSingleton<NetManager>{
     /// <param name="netModeEnum"></param>
     public void StartConnection(NetModeEnum netModeEnum)
     {
-        mySocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
         if (curNetModeEnum != NetModeEnum.none)
         {
             return;
         }
+        mySocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
         if (netModeEnum == NetModeEnum.client)
         {
             StartSearchSever();
@@ -288,7 +288,7 @@ public class NetManager : MonoSingleton<NetManager>{
     /// <param name="netData"></param>
     private void SendMessageToClient(NetData netData)
     {
-        if (clientEP == null)
+        if (clientEP == null || networkStream == null)
         {
             return;
         }
@@ -583,6 +583,11 @@ public class NetManager : MonoSingleton<NetManager>{
             }
             catch
             {
+                MonoSingleton<AccrossThreadHelper>.Instance.AddDelegate(() =>
+                {
+                    if (curNetModeEnum == NetModeEnum.client)
+                        netConnectUIRootActive.ShowText("数据传输错误。。。");
+                });
                 break;
             }
         }
@@ -648,6 +653,7 @@ public class NetManager : MonoSingleton<NetManager>{
                 {
                     isFindHost = true;
                     netConnectUIRootActive.ShowText("找到主机。。。" + netData.data);
+                    t.Abort();
                     mySocket.Close();
                     ConnectToSever();
                 });
